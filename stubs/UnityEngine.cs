@@ -12,13 +12,14 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
-		public string name;
+		public virtual string name { get; set; }
 		public static T Instantiate<T>(T original) where T : Object => (T)(Object)(original as GameObject).Copy(null);
 		public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
 	}
 
 	public class Component : Object {
 		public GameObject gameObject;
+		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public Transform transform => gameObject.transform;
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
@@ -272,7 +273,7 @@ namespace UnityEngine {
 	}
 
 	public class AudioSource : Behaviour {
-		public void Play() => Console.WriteLine("sound: " + gameObject.name);
+		public void Play() => Console.WriteLine("sound: " + name);
 	}
 
 	public class Rigidbody : Component {
