@@ -46,6 +46,18 @@ public class GameTests {
 
 	static void Click(CaNgua horse) => Program.Do($"click {horse.transform.position.x} {horse.transform.position.z}");
 
+	// a move as the players' own code makes it, with the die showing that step
+	static void Move(CaNgua horse, int step) {
+		DiceSwipeControl.Instance.CurrentValueXiNgau = step;
+		horse.Run(step);
+		Application.Run(.6f);
+	}
+
+	static bool CanMove(CaNgua horse, int step) {
+		DiceSwipeControl.Instance.CurrentValueXiNgau = step;
+		return horse.CheckAvailable(step);
+	}
+
 	static CaNgua[] HorsesOf(int seat) => GameController.share.ListHome[seat].ListNgua.Select(h => h.GetComponent<CaNgua>()).ToArray();
 
 	[Fact]
@@ -189,5 +201,80 @@ public class GameTests {
 		Output();
 		Application.Run(301);
 		Assert.Contains("ad shown", Output());
+	}
+
+	[Fact]
+	public void AHorseLeavesItsStableOnOneOrSixOnlyAndNotOntoItsOwn() {
+		Play("An", "Binh", "Chi", "Dung");
+		var blue = HorsesOf(0);
+		var red = HorsesOf(1);
+		Move(red[0], 6);
+		Move(red[0], 6);
+		Move(red[0], 6);
+		Assert.False(CanMove(blue[0], 3));
+		Move(blue[0], 1);
+		Assert.Same(GameController.share.ListHome[0].StartPoint, blue[0].transform.parent);
+		Assert.Same(GameController.share.ListHome[1].transform, red[0].transform.parent);
+		Assert.False(CanMove(blue[1], 6));
+	}
+
+	[Fact]
+	public void AHorseMayNotPassOrLandOnItsOwnNorPassAnOpponentButTakesIt() {
+		Play("An", "Binh", "Chi", "Dung");
+		var blue = HorsesOf(0);
+		var red = HorsesOf(1);
+		Move(red[0], 6);
+		Move(red[0], 6);
+		Move(red[0], 2);
+		Move(red[1], 6);
+		Move(red[1], 6);
+		Move(blue[0], 6);
+		Assert.False(CanMove(red[1], 2));
+		Assert.False(CanMove(red[1], 3));
+		Assert.True(CanMove(red[1], 1));
+		Assert.False(CanMove(red[0], 5));
+		Move(red[0], 4);
+		Assert.Same(GameController.share.ListHome[1].Path[12], red[0].transform.parent);
+		Assert.Same(GameController.share.ListHome[0].transform, blue[0].transform.parent);
+	}
+
+	[Fact]
+	public void OneOrSixPlaysAgainUnlessTheHomeIsFinishedAndOtherValuesPassTheTurn() {
+		Play("An", "Binh", "Chi", "Dung");
+		var game = GameController.share;
+		var dice = DiceSwipeControl.Instance;
+		dice.CurrentValueXiNgau = 6;
+		game.NextTurn();
+		Assert.Equal(0, game.CurrentPlayer);
+		int turns = 0;
+		foreach (int seat in new[] { 3, 2, 1, 0 }) {
+			dice.CurrentValueXiNgau = 3;
+			game.NextTurn();
+			Application.Run(.4f);
+			Assert.Equal(seat, game.CurrentPlayer);
+			Assert.Equal(-90 * ++turns, dice.transform.eulerAngles.y);
+		}
+		game.ListHome[0]._finish = true;
+		dice.CurrentValueXiNgau = 1;
+		game.NextTurn();
+		Assert.Equal(3, game.CurrentPlayer);
+	}
+
+	[Fact]
+	public void ThreeFinishedHomesShowTheResultInFinishingOrder() {
+		Play("An", "Binh", "Chi", "Dung");
+		var game = GameController.share;
+		foreach (int seat in new[] { 0, 3, 2 }) {
+			var home = game.ListHome[seat];
+			foreach (var horse in home.ListNgua.ToArray())
+				for (int moves = 0; moves < 20 && home.ListNgua.Contains(horse); moves++)
+					Move(horse.GetComponent<CaNgua>(), home.Path.Count - 1 - home.Path.IndexOf(horse.parent) >= 6 ? 6 : 1);
+			Assert.Empty(home.ListNgua);
+			Assert.Equal(home.Mau, home.GetComponentInChildren<MeshRenderer>().material.name);
+		}
+		Assert.True(game.UIWinner.transform.parent.gameObject.activeSelf);
+		var rows = game.UIWinner.transform;
+		Assert.Equal(new[] { "An", "Binh", "Chi", "Dung" }, Enumerable.Range(0, 4).Select(i => rows.GetChild(i).GetComponentInChildren<Text>().text));
+		Assert.Equal(new[] { Color.blue, Color.yellow, Color.green, Color.red }, Enumerable.Range(0, 4).Select(i => rows.GetChild(i).GetComponent<Image>().color));
 	}
 }

@@ -144,7 +144,7 @@ public class CaNgua : MonoBehaviour {
 		if(_HasAnim)
 		{
 			anim.Play("Idle");
-			if(home.Path.IndexOf(CurrentTarget) + 1 != home.Path.Count -1)
+			if(home.Path.IndexOf(CurrentTarget) + 1 != home.Path.Count)
 				transform.GetChild(0).LookAt(home.Path[home.Path.IndexOf(CurrentTarget) + 1].position);
 		}
 		if(CurrentTarget.childCount > 0)

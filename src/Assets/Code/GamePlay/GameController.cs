@@ -43,7 +43,6 @@ public class GameController : MonoBehaviour {
 				go.AddComponent<PlayerController>().home = ListHome[i];
 			}
 			Listplayer.Add(go);
-			ListWinner.Add(go);
 		}
 	}
 	IEnumerator StartGame()
@@ -72,6 +71,7 @@ public class GameController : MonoBehaviour {
 		if(ListWinner.Count >=3)
 		{
 			FinishAll = true;
+			ListWinner.Add(Listplayer.Find(p => !ListWinner.Contains(p)));
 		}
 	}
 	Color getcolor(string a)
