@@ -30,7 +30,7 @@ public static class Program {
 		var words = line.Split(' ', 3);
 		bool menu = Application.loadedLevelName == "Menu";
 		var game = GameController.share;
-		var seat = menu && words.Length > 1 ? Seats[int.Parse(words[1]) - 1] : null;
+		var seat = menu && words[0] is "name" or "reset" ? Seats[int.Parse(words[1]) - 1] : null;
 		switch (words[0]) {
 		case "name" when menu && seat.InsertName.activeInHierarchy:
 			seat.PlayerName.transform.parent.GetComponent<InputField>().text = words.Length > 2 ? words[2] : string.Empty;
