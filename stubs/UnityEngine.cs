@@ -307,8 +307,9 @@ namespace UnityEngine {
 			foreach (var collider in GameObject.all.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Collider>()).Where(c => c != null)) {
 				var to = collider.transform.position - ray.origin;
 				float along = Vector3.Dot(to, ray.direction), aside = Vector3.Dot(to, to) - along * along, r2 = collider.radius * collider.radius;
-				if (aside <= r2 && along >= 0 && along - MathF.Sqrt(r2 - aside) < nearest) {
-					nearest = along - MathF.Sqrt(r2 - aside);
+				float at = along - MathF.Sqrt(r2 - aside);
+				if (aside <= r2 && along >= 0 && at < nearest) {
+					nearest = at;
 					hit.collider = collider;
 				}
 			}
