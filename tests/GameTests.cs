@@ -216,6 +216,10 @@ public class GameTests {
 		Assert.Same(GameController.share.ListHome[0].StartPoint, blue[0].transform.parent);
 		Assert.Same(GameController.share.ListHome[1].transform, red[0].transform.parent);
 		Assert.False(CanMove(blue[1], 6));
+		var bare = new GameObject("Blue horse without a model").AddComponent<CaNgua>();
+		bare.transform.SetParent(GameController.share.ListHome[0].transform);
+		Application.Run(Time.deltaTime);
+		Assert.False(CanMove(bare, 6));
 	}
 
 	[Fact]

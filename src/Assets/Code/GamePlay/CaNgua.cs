@@ -12,7 +12,7 @@ public class CaNgua : MonoBehaviour {
 	Transform CurrentTarget;
 	void Start () 
 	{
-		if(GetComponentInChildren<Animator>().isActiveAndEnabled) 
+		if(GetComponentInChildren<Animator>() != null && GetComponentInChildren<Animator>().isActiveAndEnabled) 
 		{
 			anim = GetComponentInChildren<Animator>();
 			_HasAnim = true;
