@@ -76,8 +76,7 @@ public class GameController : MonoBehaviour {
 	}
 	Color getcolor(string a)
 	{
-		Color c;
-		c = new Color();
+		Color c = new Color();
 		switch (a) {
 		case "Blue":
 			c = Color.blue;
